@@ -204,7 +204,13 @@ public class TutorialManager : MonoBehaviour
 
             }
             timer += Time.deltaTime;
-      
+
+            // Once both tutorial meteors are destroyed, the tutorial leads on to the round.
+            if (once && !meteor1.activeSelf && !meteor2.activeSelf)
+            {
+                once = false;
+                StartCoroutine(load_scene_tutorial());
+            }
      
     }
 

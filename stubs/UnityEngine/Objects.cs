@@ -33,6 +33,16 @@ namespace UnityEngine
             go.DestroyTree();
         }
 
+        // The scripts' components of type T on active scene objects, in the order the objects were made.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in GameObject.all.ToArray())
+                if (go.live)
+                    foreach (Component c in go.components) if (c is T t) found.Add(t);
+            return found.ToArray();
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             ((target as GameObject) ?? (target as Component).gameObject).transform.root.gameObject.kept = true;
