@@ -42,11 +42,11 @@ public static class Host
     public static string Do(string line)
     {
         string[] words = line.Trim().Split(' ');
+        if (words[0].StartsWith("#")) return "";
         string rest = line.Trim().Length > words[0].Length ? line.Trim().Substring(words[0].Length + 1) : "";
         switch (words[0])
         {
             case "":
-            case "#":
                 return "";
             case "wait":
                 Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
@@ -153,7 +153,8 @@ public static class Host
                 ship.GetComponent<shooting>().Guns[0].transform.rotation.zAngle.ToString("0") + "° health " + ship.currenthealth +
                 " points " + ship.points + " fuel " + ship.fuel.ToString("0") + "\n");
         foreach (rotateShipMenu ship in Object.FindObjectsOfType<rotateShipMenu>())
-            screen.Append("menu ship turned " + ship.transform.rotation.zAngle.ToString("0.0") + "°\n");
+            screen.Append("menu ship turned " + ship.transform.rotation.zAngle.ToString("0.0") + "° in " +
+                Object.FindObjectsOfType<MenuScript>()[0].shipcolor.GetColor("_Color") + "\n");
         foreach (MonoBehaviour player in Object.FindObjectsOfType<MonoBehaviour>().Where(p => p is Player2DExample || p is Player3DExample))
             screen.Append(player.gameObject.name + " at " + player.transform.position + "\n");
         foreach (string line in GUILayout.Shown) screen.Append(line + "\n");
