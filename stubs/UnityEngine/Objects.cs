@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name { get; set; }
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         public static T Instantiate<T>(T original) where T : Object
@@ -64,6 +64,12 @@ namespace UnityEngine
     {
         internal GameObject owner;
         public GameObject gameObject { get { return owner; } }
+        // A component goes by its object's name.
+        public override string name
+        {
+            get { return owner == null ? base.name : owner.name; }
+            set { if (owner == null) base.name = value; else owner.name = value; }
+        }
         public Transform transform { get { return owner == null ? null : owner.transform; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
     }
@@ -112,7 +118,6 @@ namespace UnityEngine
         internal T Attach<T>(T component) where T : Component
         {
             component.owner = this;
-            component.name = name;
             if (component is Transform) components.Insert(0, component); else components.Add(component);
             return component;
         }
