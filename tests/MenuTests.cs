@@ -56,13 +56,14 @@ public class MenuTests : Play
     [Fact]
     public void ShipShopRefusesWithoutMoneyOrLevel()
     {
-        Do("press basicship addmoney", "press fastship onbuy", "wait 0.1");
-        Assert.Equal(0f, PlayerPrefs.GetFloat("fastshipStatus"));
+        PlayerPrefs.SetInt("playerlevel", 2);
+        Do("press basicship addmoney", "press tankship onbuy", "wait 0.1");
+        Assert.Equal(0f, PlayerPrefs.GetFloat("tankshipStatus"));
         Assert.Equal(100, PlayerPrefs.GetInt("money"));
-        PlayerPrefs.SetInt("playerlevel", 4);
+        PlayerPrefs.SetInt("money", 300);
         Do("wait 0.1", "press fastship onbuy", "wait 0.1");
         Assert.Equal(0f, PlayerPrefs.GetFloat("fastshipStatus"));
-        Assert.Equal("200", Find<shop>("fastship").pricetext.text);
+        Assert.Equal("LVL4", Find<shop>("fastship").pricetext.text);
 
         PlayerPrefs.SetInt("money", 49);
         Do("wait 0.1", "press basicship UpgradeShip");

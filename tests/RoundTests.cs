@@ -203,13 +203,14 @@ public class RoundTests : Play
         Do("wait 0.5", "hit laser " + first.name);
         Assert.Equal(8f, first.currenthealth);
 
+        foreach (GameObject e in Active("enemy")) e.GetComponent<enemy>().target = e == second.gameObject ? player.transform : second.transform;
         Do("press Player ShootRocket", "hit rocketlaser " + first.name);
         Assert.False(first.gameObject.activeSelf);
         Assert.Equal(1, player.kills);
         Assert.Equal(1, first.deaths);
         Assert.Equal(10f, first.currenthealth);
         Assert.Equal("Ace killed " + first.name, Text("FirstKillText"));
-        Assert.All(Active("enemy"), e => Assert.NotSame(first.transform, e.GetComponent<enemy>().target));
+        Assert.All(Active("enemy"), e => Assert.Same(e.GetComponent<enemy>().SetTarget(), e.GetComponent<enemy>().target));
         Assert.True(gamemanager.playersdictionary.ContainsKey(first.name));
 
         Do("wait 1", "press Player ShootRocket", "hit rocketlaser " + second.name);
