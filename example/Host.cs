@@ -149,9 +149,12 @@ public static class Host
         string buttons = string.Join(" ", Object.FindObjectsOfType<Button>().Select(b => "(" + Path(b) + ")"));
         if (buttons != "") screen.Append("buttons: " + buttons + "\n");
         foreach (Ship ship in Object.FindObjectsOfType<Ship>())
+        {
+            Gun gun = ship.GetComponent<shooting>().Guns[0].GetComponent<Gun>();
             screen.Append("ship " + ship.gameObject.name + " at " + new Vector2(ship.transform.position.x, ship.transform.position.y) + " gun " +
-                ship.GetComponent<shooting>().Guns[0].transform.rotation.zAngle.ToString("0") + "° health " + ship.currenthealth +
-                " points " + ship.points + " fuel " + ship.fuel.ToString("0") + "\n");
+                gun.transform.rotation.zAngle.ToString("0") + "° at " + (gun.target == null ? "nothing" : gun.target.name) + ", health " +
+                ship.currenthealth + " points " + ship.points + " fuel " + ship.fuel.ToString("0") + "\n");
+        }
         foreach (rotateShipMenu ship in Object.FindObjectsOfType<rotateShipMenu>())
             screen.Append("menu ship turned " + ship.transform.rotation.zAngle.ToString("0.0") + "° in " +
                 Object.FindObjectsOfType<MenuScript>()[0].shipcolor.GetColor("_Color") + "\n");
