@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return 1f / 60f; } }
-        public static float time { get { return (float)EngineLoop.clock; } }
     }
 
     public static class Random
