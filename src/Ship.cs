@@ -31,6 +31,15 @@ public class Ship : MonoBehaviour
     private bool tutorial;
     private LeaderBoard LB;
 
+    // the player's ship wears the colour equipped in the menu's colour shop
+    void Awake()
+    {
+        if (gameObject.tag == "Player")
+        {
+            color = GameObject.Find("Color").GetComponent<color>().PlayerColor;
+        }
+    }
+
     void Start()
     {
         tutorial = SceneManager.GetActiveScene().name == "Tutorial";

@@ -29,12 +29,13 @@ public class RoundTests : Play
     [Fact]
     public void BoardShowsTheTopThreeInShipColoursAsPointsChange()
     {
-        Ship player = ToRound();
+        Do("press basicship addmoney", "wait 0.1", "press green onbuy");
+        ToRound();
         Assert.NotEqual("#1 Ace", Text("FirstPlace"));
         Spawn("diamonds", 1, 0);
         Do("hit Player diamond");
         Assert.Equal("#1 Ace", Text("FirstPlace"));
-        Assert.Equal(player.color, Find<TMPro.TextMeshProUGUI>("FirstPlace").color);
+        Assert.Equal(new Color(0, 1, 0), Find<TMPro.TextMeshProUGUI>("FirstPlace").color);
 
         Ship rival = Active("enemy")[2].GetComponent<Ship>();
         Spawn("diamonds", 1, 0);
