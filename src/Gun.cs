@@ -77,10 +77,12 @@ public class Gun : MonoBehaviour
 
         GameObject[] over = new GameObject[] { closestEnemy, closestMeteor };
 
-        // Throws on the next line if neither an enemy nor a meteor is active, since the result is
-        // null.
+        // No target while neither an enemy nor a meteor is active.
         nearestTarget = GetClosestTarget(over);
-        trans = nearestTarget.GetComponent<Transform>();
+        if (nearestTarget != null)
+        {
+            trans = nearestTarget.GetComponent<Transform>();
+        }
 
         return trans;
     }

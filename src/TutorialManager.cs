@@ -222,7 +222,7 @@ public class TutorialManager : MonoBehaviour
         {
             // Random point inside a circle of Ship.radius around Ship.centerPosition, with z = 0.
             Vector3 position = (Vector3)(Random.insideUnitCircle * Ship.radius + new Vector2(Ship.centerPosition.x, Ship.centerPosition.y));
-            int whichmeteor = Random.Range(1, 2);
+            int whichmeteor = Random.Range(1, 3);
             meteorcount++;
 
             if (whichmeteor == 1)
@@ -405,7 +405,7 @@ public class TutorialManager : MonoBehaviour
 
     public GameObject SpawnRotator(Vector3 Pos)
     {
-        GameObject rotatorObject = Instantiate(RotateAroundObject, Pos, new Quaternion(0f, 0f, 0f, 0f));
+        GameObject rotatorObject = Instantiate(RotateAroundObject, Pos, Quaternion.identity);
 
         return rotatorObject;
     }

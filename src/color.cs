@@ -22,7 +22,7 @@ public class color : MonoBehaviour
     void Start()
     {
         DontDestroyOnLoad(gameObject);
-        PlayerColor.a = 255;
+        PlayerColor.a = 1;
     }
 
     // Update is called once per frame

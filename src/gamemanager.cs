@@ -590,7 +590,7 @@ public class gamemanager : MonoBehaviour
     // function to spawn the game object of the rotating diamonds 
     public GameObject SpawnRotator(Vector3 Pos)
     {
-        GameObject rotator = Instantiate(RotateAroundObject, Pos, new Quaternion(0, 0, 0, 0));
+        GameObject rotator = Instantiate(RotateAroundObject, Pos, Quaternion.identity);
         return rotator;
     }
     public void GoToMenu()

@@ -89,6 +89,10 @@ public class RoundTests : Play
         Assert.InRange(gun.transform.rotation.zAngle, 88f, 92f);
         foreach (GameObject ship in Active("enemy"))
             Assert.Same(ship.GetComponent<enemy>().target, ship.GetComponent<shooting>().Guns[0].GetComponent<Gun>().target);
+
+        foreach (GameObject other in Active("enemy").Concat(Active("meteor"))) other.SetActive(false);
+        Do("wait 0.1");
+        Assert.Null(gun.target);
     }
 
     [Fact]
