@@ -50,7 +50,7 @@ public class MenuScript : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetString("playername", NameInput.text.ToString());
+            PlayerPrefs.SetString("playername", NameInput.text);
         }
         // The key is 0 until the first start, which sends a new pilot to the tutorial once.
         int FirstTime = PlayerPrefs.GetInt("ErsteMal");

@@ -221,7 +221,7 @@ public class TutorialManager : MonoBehaviour
         for (int i = 0; i < 15; i++)
         {
             // Random point inside a circle of Ship.radius around Ship.centerPosition, with z = 0.
-            Vector3 position = (Vector3)(Random.insideUnitCircle * Ship.radius + new Vector2(Ship.centerPosition.x, Ship.centerPosition.y));
+            Vector3 position = Random.insideUnitCircle * Ship.radius + new Vector2(Ship.centerPosition.x, Ship.centerPosition.y);
             int whichmeteor = Random.Range(1, 3);
             meteorcount++;
 
@@ -373,7 +373,7 @@ public class TutorialManager : MonoBehaviour
     {
         for (int i = 0; i < 3; i++)
         {
-            Vector3 position = (Vector3)(Random.insideUnitCircle * Ship.radius + new Vector2(Ship.centerPosition.x, Ship.centerPosition.y));
+            Vector3 position = Random.insideUnitCircle * Ship.radius + new Vector2(Ship.centerPosition.x, Ship.centerPosition.y);
             // The int overload excludes the upper bound, so this picks 1 to 3 for the three pickup
             // kinds.
             int whichmeteor = Random.Range(1, 4);

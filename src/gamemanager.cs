@@ -345,9 +345,9 @@ public class gamemanager : MonoBehaviour
             //////////////////////////////
             //Analytics
             FirebaseAnalytics.LogEvent("end_game_stats",
-            new Parameter("number_of_game", (long)PlayerPrefs.GetInt("games_played")),
+            new Parameter("number_of_game", PlayerPrefs.GetInt("games_played")),
             new Parameter("level_of_ship", PlayerShip.shiplevel),
-            new Parameter("class_of_ship", PlayerShip.shipclass.ToString()),
+            new Parameter("class_of_ship", PlayerShip.shipclass),
             new Parameter("kills", PlayerShip.kills),
             new Parameter("play_duration", timer),
             new Parameter("deaths", PlayerShip.deaths));
