@@ -75,10 +75,10 @@ public class Gun : MonoBehaviour
         closestMeteor = GetClosestTarget(meteors);
         closestEnemy = GetClosestTarget(LeaderBoard.enemies);
 
-        GameObject[] over = new GameObject[] { closestEnemy, closestMeteor };
+        GameObject[] closestTargets = new GameObject[] { closestEnemy, closestMeteor };
 
         // No target while neither an enemy nor a meteor is active.
-        nearestTarget = GetClosestTarget(over);
+        nearestTarget = GetClosestTarget(closestTargets);
         if (nearestTarget != null)
         {
             trans = nearestTarget.GetComponent<Transform>();

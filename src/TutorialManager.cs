@@ -376,16 +376,16 @@ public class TutorialManager : MonoBehaviour
             Vector3 position = Random.insideUnitCircle * Ship.radius + new Vector2(Ship.centerPosition.x, Ship.centerPosition.y);
             // The int overload excludes the upper bound, so this picks 1 to 3 for the three pickup
             // kinds.
-            int whichmeteor = Random.Range(1, 4);
+            int whichcollectible = Random.Range(1, 4);
             meteorcount++;
 
-            if (whichmeteor == 1)
+            if (whichcollectible == 1)
             {
 
                 instance.SpawnFromPool("damageboost", position, Quaternion.identity);
 
             }
-            if (whichmeteor == 2)
+            if (whichcollectible == 2)
             {
 
 
@@ -394,7 +394,7 @@ public class TutorialManager : MonoBehaviour
 
 
             }
-            if (whichmeteor == 3)
+            if (whichcollectible == 3)
             {
 
                 instance.SpawnFromPool("speedboost", position, Quaternion.identity);

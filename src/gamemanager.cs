@@ -611,13 +611,13 @@ public class gamemanager : MonoBehaviour
     /// </summary>
     public void UpgradeShip()
     {
-        string ShipClass = PlayerPrefs.GetString("shipclass");
-        int transferedShip = PlayerPrefs.GetInt(ShipClass);
-        transferedShip += 1;
+        string className = PlayerPrefs.GetString("shipclass");
+        int shipupgradelevel = PlayerPrefs.GetInt(className);
+        shipupgradelevel += 1;
         int money = PlayerPrefs.GetInt("money");
         money -= UpgradeCost;
         PlayerPrefs.SetInt("money", money);
-        PlayerPrefs.SetInt(ShipClass, transferedShip);
+        PlayerPrefs.SetInt(className, shipupgradelevel);
     }
 
     public void ShowLB()
