@@ -23,10 +23,9 @@ public class LeaderBoard : MonoBehaviour
     void Start()
     {
         countdown = 5f;
-        int i = PlayerPrefs.GetInt("games_played");
         // Counts every round started, including ones not finished; the number is sent with the
         // end-of-game analytics.
-        PlayerPrefs.SetInt("games_played", i += 1);
+        PlayerPrefs.SetInt("games_played", PlayerPrefs.GetInt("games_played") + 1);
         enemies = GameObject.FindGameObjectsWithTag("enemy");
         int counter = 1;
         foreach (GameObject ship in enemies)

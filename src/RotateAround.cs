@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class RotateAround : MonoBehaviour // used to make the asteroids rotate
 {
-    public RotateAround() { }
     /// <summary>
     /// Turns clockwise 100 degrees a second, only while called every frame.
     /// </summary>

@@ -405,9 +405,7 @@ public class TutorialManager : MonoBehaviour
 
     public GameObject SpawnRotator(Vector3 Pos)
     {
-        GameObject rotatorObject = Instantiate(RotateAroundObject, Pos, Quaternion.identity);
-
-        return rotatorObject;
+        return Instantiate(RotateAroundObject, Pos, Quaternion.identity);
     }
 
     public void GoToMenu()

@@ -396,14 +396,13 @@ public class gamemanager : MonoBehaviour
                     }
                     else
                     {
-                        int placings = PlayerShip.kills;
                         position++;
                         //..displays this position on the screen...
                         endtextposition.text = "You finished #" + position;
                         //..and how many meteors the player has collected
                         meteorscollected.text = "you collected " + diamondscollected + " diamonds";
                         /** player level system and money system*/
-                        playerexperience += placings * 10 + PlayerShip.shiplevel * 2;
+                        playerexperience += PlayerShip.kills * 10 + PlayerShip.shiplevel * 2;
                         PlayerPrefs.SetFloat("playerexperience", playerexperience);
                         money += diamondscollected;
                         PlayerPrefs.SetInt("money", money);
@@ -590,8 +589,7 @@ public class gamemanager : MonoBehaviour
     // function to spawn the game object of the rotating diamonds 
     public GameObject SpawnRotator(Vector3 Pos)
     {
-        GameObject rotator = Instantiate(RotateAroundObject, Pos, Quaternion.identity);
-        return rotator;
+        return Instantiate(RotateAroundObject, Pos, Quaternion.identity);
     }
     public void GoToMenu()
     {
